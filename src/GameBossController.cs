@@ -154,8 +154,13 @@ public class GameBossController : MonoBehaviour
 				this.isBossDied = false;
 		
 		
-				// The boss map is always taken from currentLevel, whatever the difficulty.
-				this.ListMapEnemyPosition = Function.GetListEnemyFromMap ("Maps/"+GameStatic.Instance.currentLevel.ToString());
+				// The boss map is the level of the chosen difficulty.
+				int level = GameStatic.Instance.currentLevel;
+				if (GameStatic.Instance.game_difficult == Constant.GAME_DIFFICULT.MEDIUM)
+						level = GameStatic.Instance.currentLevelMedium;
+				else if (GameStatic.Instance.game_difficult == Constant.GAME_DIFFICULT.HARD)
+						level = GameStatic.Instance.currentLevelHard;
+				this.ListMapEnemyPosition = Function.GetListEnemyFromMap ("Maps/"+level.ToString());
 		}
 		
 
@@ -258,6 +263,7 @@ public class GameBossController : MonoBehaviour
 		/// </summary>
 		private void UpdateScore ()
 		{
+				txtGameScore.text = this.gameScore.ToString ();
 		}
 		
 		

@@ -113,6 +113,7 @@ public class GameControllerScript : MonoBehaviour
 	
 				// Runs before SetupData, which spawns the first enemies.
 				ObjectPoolController.Instance.DisableAllActiveGameObjectInPool ();
+				GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.Gameplay;
 		
 		
 	
