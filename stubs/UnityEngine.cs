@@ -64,6 +64,7 @@ namespace UnityEngine {
 
     public static class Random {
         static System.Random random = new System.Random();
+        public static void InitState(int seed) { random = new System.Random(seed); }
         /// <summary>The maximum is excluded.</summary>
         public static int Range(int min, int max) { return random.Next(min, max); }
         /// <summary>Both ends are included.</summary>

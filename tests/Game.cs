@@ -13,6 +13,7 @@ using Xunit;
 public abstract class Game {
     protected Game() {
         EngineHost.Reset();
+        UnityEngine.Random.InitState(1);
         PlayerPrefs.file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         Scenes.ServerUrl = "http://127.0.0.1:9/oneplay";
     }
