@@ -37,7 +37,7 @@ public static class Program {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) EngineHost.Frame(FrameTime);
     }
 
-    /// <summary>Takes one input line and runs a frame after it; an error text when the line is not understood.</summary>
+    /// <summary>Takes one input line and runs the frames after it; an error text when the line is not understood.</summary>
     public static string Input(string line) {
         string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return null;
@@ -48,7 +48,8 @@ public static class Program {
         else if (w[0] == "key" && w.Length == 2 && w[1] == "escape") UnityEngine.Input.PressKey(KeyCode.Escape);
         else if (w[0] == "tap" && (w.Length == 2 || w.Length == 3)) { if (!Tap(w[1], w.Length == 3 ? w[2] : null)) return "no button sends " + w[1]; }
         else return "lines: wait SECONDS | touch X Y | release | key escape | tap NAME [ARG]";
-        if (w[0] != "wait") EngineHost.Frame(FrameTime);
+        // Two frames: a scene asked for in the first has begun by the end of the second.
+        if (w[0] != "wait") Wait(2 * FrameTime);
         return null;
     }
 
