@@ -123,8 +123,8 @@ namespace UnityEngine {
         public static void Destroy(Object obj) {
             GameObject go = obj as GameObject;
             if (go == null) return;
+            foreach (GameObject g in go.Tree().Where(g => g.activeInHierarchy).ToList()) EngineHost.CallAll(g, "OnDisable");
             foreach (GameObject g in go.Tree()) {
-                if (g.activeInHierarchy) EngineHost.CallAll(g, "OnDisable");
                 g.destroyed = true;
                 foreach (Component c in g.components) c.destroyed = true;
                 EngineHost.objects.Remove(g);
