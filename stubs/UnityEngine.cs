@@ -385,9 +385,9 @@ namespace UnityEngine {
                         }
         }
 
-        internal static void CallAll(GameObject go, string name) {
+        internal static void CallAll(GameObject go, string name, params object[] args) {
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                if (b.awoken) Call(b, name);
+                if (b.awoken) Call(b, name, args);
         }
 
         /// <summary>Calls the named method if the behaviour has one; an exception is logged, as the
@@ -449,10 +449,6 @@ namespace UnityEngine {
             // A pair whose object went inactive is left, so it enters again when reactivated.
             now.RemoveWhere(p => !p.Item1.gameObject.activeInHierarchy || !p.Item2.gameObject.activeInHierarchy);
             touching = now;
-        }
-
-        static void CallAll(GameObject go, string name, object arg) {
-            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Call(b, name, arg);
         }
 
         static void Load(int index) {
