@@ -1,6 +1,7 @@
 // The example: starts the OnePlay server stand-in and the game in Home, runs the frames, and reads
 // the player's input as lines, printing what the screen shows after each.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -46,31 +47,47 @@ public static class Program {
         else if (w[0] == "touch" && w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) UnityEngine.Input.Touch(new Vector3(x, y, 0));
         else if (w[0] == "release" && w.Length == 1) UnityEngine.Input.Touch(null);
         else if (w[0] == "key" && w.Length == 2 && w[1] == "escape") UnityEngine.Input.PressKey(KeyCode.Escape);
-        else if (w[0] == "tap" && (w.Length == 2 || w.Length == 3)) { if (!Tap(w[1], w.Length == 3 ? w[2] : null)) return "no button sends " + w[1]; }
+        else if (w[0] == "tap" && (w.Length == 2 || w.Length == 3)) { string error = Tap(w[1], w.Length == 3 ? w[2] : null); if (error != null) return error; }
         else return "lines: wait SECONDS | touch X Y | release | key escape | tap NAME [ARG]";
         // Two frames: a scene asked for in the first has begun by the end of the second.
         if (w[0] != "wait") Wait(2 * FrameTime);
         return null;
     }
 
-    /// <summary>A button's message to the first object on screen that receives it.</summary>
-    static bool Tap(string name, string arg) {
+    /// <summary>A button's message to the first object on screen that receives it; an error text when none does or the argument doesn't fit.</summary>
+    static string Tap(string name, string arg) {
         foreach (GameObject go in EngineHost.Objects.Where(g => g.activeInHierarchy))
             foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
                 foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (m.Name == name && m.GetParameters().Length == (arg == null ? 0 : 1)) {
-                        go.SendMessage(name, arg == null ? null : Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture));
-                        return true;
+                        object value = null;
+                        Type type = arg == null ? null : m.GetParameters()[0].ParameterType;
+                        try { if (arg != null) value = Convert.ChangeType(arg, type, CultureInfo.InvariantCulture); }
+                        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { return name + " takes " + type.Name + ", not " + arg; }
+                        go.SendMessage(name, value);
+                        return null;
                     }
-        return false;
+        return "no button sends " + name;
     }
 
-    /// <summary>The scene, every text on show and the popups open.</summary>
+    /// <summary>The scene, every text on show, the objects with a sprite or a collider (the screen's edges
+    /// aside) by name and sprite, what plays, and the popups open with their active buttons.</summary>
     public static string Screen() {
         var live = EngineHost.Objects.Where(g => g.activeInHierarchy).ToList();
         string text = "scene: " + SceneManager.GetActiveScene().name + "\n";
         foreach (GameObject go in live)
             if (go.GetComponent<TextMesh>() != null) text += go.name + ": " + go.GetComponent<TextMesh>().text.Replace("\n", "\n  ") + "\n";
-        return text + "popups: " + string.Join(" ", live.Where(g => g.name.StartsWith("Popup") && g.transform.localScale.x > 0).Select(g => g.name));
+        var shown = live.Where(g => (g.GetComponent<tk2dSprite>() != null || g.GetComponent<Collider2D>() != null) && g.tag != "BoderDeathBullet")
+            .GroupBy(g => (g.name + " " + (g.GetComponent<tk2dSprite>() == null ? "" : g.GetComponent<tk2dSprite>().name)).Trim())
+            .Select(g => g.Key + (g.Count() > 1 ? " x" + g.Count() : ""));
+        text += "objects: " + string.Join(", ", shown) + "\n";
+        SoundController sound = SoundController.Instance;
+        if (sound != null) text += "music: " + (sound.musicPlaying ? "on" : "off") + ", last sound: " + (sound.lastSound == "" ? "none" : sound.lastSound) + "\n";
+        return text + "popups: " + string.Join(" ", live.Where(g => g.name.StartsWith("Popup") && g.transform.localScale.x > 0).Select(g => Buttons(live, g)));
+    }
+
+    static string Buttons(List<GameObject> live, GameObject popup) {
+        var buttons = live.Where(b => b.transform.parent == popup.transform && b.GetComponent<TextMesh>() == null).Select(b => b.name).ToList();
+        return popup.name + (buttons.Count == 0 ? "" : " (" + string.Join(" ", buttons) + ")");
     }
 }

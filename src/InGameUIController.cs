@@ -92,6 +92,15 @@ public class InGameUIController : MonoBehaviour
 	}
 	
 	void SetupTxtPopupGameVictory () {
+		int score;
+		if (GameControllerScript.Instance != null)
+			score = GameControllerScript.Instance.gameScore;
+		else
+			score = GameBossController.Instance.gameScore;
+		if (score > PlayerPrefs.GetInt (Constant.GAME_STATISTICS, 0))
+			PlayerPrefs.SetInt (Constant.GAME_STATISTICS, score);
+		txtScore.text = score.ToString ();
+		txtHighScore.text = PlayerPrefs.GetInt (Constant.GAME_STATISTICS, 0).ToString ();
 	}
 	public MachineGun machineGun;
 	public TextMesh txtScore;

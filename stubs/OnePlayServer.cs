@@ -27,6 +27,8 @@ public class OnePlayServer {
     /// <summary>Milliseconds to wait before each reply.</summary>
     public int delay;
     public string Url { get; private set; }
+    /// <summary>What a count request leaves counted, for the log line of each request served.</summary>
+    string counted;
 
     public OnePlayServer(string dataFile) {
         data = JsonConvert.DeserializeObject<Data>(File.ReadAllText(dataFile));
@@ -58,7 +60,11 @@ public class OnePlayServer {
         string api = context.Request.Url.Segments.Last();
         Thread.Sleep(delay);
         object reply;
-        lock (this) reply = Reply(api, form);
+        lock (this) {
+            counted = "";
+            reply = Reply(api, form);
+            Console.Error.WriteLine(api + counted);
+        }
         byte[] body = Encoding.UTF8.GetBytes(reply == null ? "" : JsonConvert.SerializeObject(reply));
         context.Response.StatusCode = reply == null ? 404 : 200;
         context.Response.OutputStream.Write(body, 0, body.Length);
@@ -93,10 +99,10 @@ public class OnePlayServer {
             case "get_eventRanking":
                 return new ClassGetEventRankingResponse { Ranking = ranking };
             case "increaseEventViews":
-                views[eventId] = views.GetValueOrDefault(eventId) + 1;
-                return new SubmitResponse { Result = "True" };
             case "increasePlays":
-                plays[eventId] = plays.GetValueOrDefault(eventId) + 1;
+                Dictionary<long, int> counts = api == "increasePlays" ? plays : views;
+                counts[eventId] = counts.GetValueOrDefault(eventId) + 1;
+                counted = " event " + eventId + ": " + counts[eventId];
                 return new SubmitResponse { Result = "True" };
         }
         return null;

@@ -47,6 +47,7 @@ public class BossTests : Game {
         Assert.Contains(Live("Explosion"), e => e.GetComponent<tk2dSprite>().name == "explosion_BOSS");
         KillEscorts();
         Until(() => Popups.Contains("PopupGameVictory"));
+        Assert.Contains("txtScore: " + Stage.gameScore + "\n", Screen);
         Tap("OnBtnNextClick");
         Wait(0.02f);
         Assert.Equal("Demo", Scene);

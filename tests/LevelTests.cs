@@ -55,8 +55,13 @@ public class LevelTests : Game {
         Assert.True(Player.rd2D.velocity.y > 0);
         Assert.Equal(12, Live("EffectBullet").Count);
         Assert.Equal(3, GameStatic.Instance.currentLife);
+        string best = Level.gameScore.ToString();
+        Assert.Contains("txtScore: " + best + "\ntxtHighScore: " + best, Screen);
         Restart();
         Assert.Contains("txtLevel: LEVEL 2", Screen);
+        Player.StopFire();
+        WinLevel();
+        Assert.Contains("txtScore: 0\ntxtHighScore: " + best, Screen);
     }
 
     [Fact]

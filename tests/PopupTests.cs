@@ -8,9 +8,8 @@ public class PopupTests : Game {
         Start();
         Tap("ONPauseGameClick");
         Wait(0.5f);
-        Assert.Equal("popups: PopupGamePause", Popups);
+        Assert.Equal("popups: PopupGamePause (BtnSoundEnable BtnMusicEnable)", Popups);
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(Live("BtnSoundEnable").Count == 1 && Live("BtnMusicEnable").Count == 1);
         Tap("OnPopupGameSettingBtnSoundEnableClick");
         Tap("OnPopupGameSettingBtnMusicEnableClick");
         Assert.False(SoundController.Instance.musicPlaying);
@@ -24,8 +23,7 @@ public class PopupTests : Game {
         Assert.Equal(1f, Time.timeScale);
         Program.Input("key escape");
         Wait(0.7f);
-        Assert.Equal("popups: PopupGamePause", Popups);
-        Assert.True(Live("BtnSoundDisable").Count == 1);
+        Assert.Equal("popups: PopupGamePause (BtnSoundDisable BtnMusicEnable)", Popups);
         Program.Input("key escape");
         Wait(0.6f);
         Assert.Equal(1f, Time.timeScale);
@@ -82,14 +80,14 @@ public class PopupTests : Game {
         Assert.Equal("popups: PopupOps", Popups);
         Tap("OnBtnContinue_PopupOpsClick");
         Wait(1f);
-        Assert.Equal("popups: PopupGameOver", Popups);
+        Assert.Equal("popups: PopupGameOver (btnAdd1)", Popups);
         SelteNiaAdvertiserController.Instance.ReadyVideo(false);
         Tap("OnBtnWatchAdClick");
         Wait(0.6f);
         Assert.Equal("popups: PopupBonusFail", Popups);
         Tap("OnBtnContinue_PopupBonusFailClick");
         Wait(1f);
-        Assert.Equal("popups: PopupGameOver", Popups);
+        Assert.Equal("popups: PopupGameOver (btnAdd1)", Popups);
         SelteNiaAdvertiserController.Instance.ReadyVideo(true);
         Tap("OnBtnWatchAdClick");
         Wait(0.6f);
