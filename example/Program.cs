@@ -61,9 +61,11 @@ public static class Program {
                 foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (m.Name == name && m.GetParameters().Length == (arg == null ? 0 : 1)) {
                         object value = null;
-                        Type type = arg == null ? null : m.GetParameters()[0].ParameterType;
-                        try { if (arg != null) value = Convert.ChangeType(arg, type, CultureInfo.InvariantCulture); }
-                        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { return name + " takes " + type.Name + ", not " + arg; }
+                        if (arg != null) {
+                            Type type = m.GetParameters()[0].ParameterType;
+                            try { value = Convert.ChangeType(arg, type, CultureInfo.InvariantCulture); }
+                            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { return name + " takes " + type.Name + ", not " + arg; }
+                        }
                         go.SendMessage(name, value);
                         return null;
                     }

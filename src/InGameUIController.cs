@@ -97,10 +97,13 @@ public class InGameUIController : MonoBehaviour
 			score = GameControllerScript.Instance.gameScore;
 		else
 			score = GameBossController.Instance.gameScore;
-		if (score > PlayerPrefs.GetInt (Constant.GAME_STATISTICS, 0))
-			PlayerPrefs.SetInt (Constant.GAME_STATISTICS, score);
+		int highScore = PlayerPrefs.GetInt (Constant.GAME_STATISTICS, 0);
+		if (score > highScore) {
+			highScore = score;
+			PlayerPrefs.SetInt (Constant.GAME_STATISTICS, highScore);
+		}
 		txtScore.text = score.ToString ();
-		txtHighScore.text = PlayerPrefs.GetInt (Constant.GAME_STATISTICS, 0).ToString ();
+		txtHighScore.text = highScore.ToString ();
 	}
 	public MachineGun machineGun;
 	public TextMesh txtScore;
