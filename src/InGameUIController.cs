@@ -385,7 +385,7 @@ public class InGameUIController : MonoBehaviour
 			t = PopupGameOver.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
 			t.SetUpdate (true);
 		});
-		GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.Gameplay;
+		GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.GameOver;
 	}
 	
 	public GameObject fx_brokenScene;

@@ -82,13 +82,12 @@ public class OPPluginController : MonoBehaviour, OPINetworkHandler {
     public void OnGetEventsComplete(object data) {        
         cger = JsonConvert.DeserializeObject<ClassGetEventsResponse>((data as WWW).text);
 
-        // Prize rules are parsed before the data is handed to the UI, so ListPrizeRule is filled
-        // by the time SetUpData runs.
-        ReSetEventLite();
-
         Debug.Log((data as WWW).text);
 
         if (cger != null) {
+            // Prize rules are parsed before the data is handed to the UI, so ListPrizeRule is
+            // filled by the time SetUpData runs.
+            ReSetEventLite();
             OnePlayPluginExampleController.Instance.SetUpData(cger);
         }
 

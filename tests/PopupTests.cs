@@ -80,6 +80,8 @@ public class PopupTests : Game {
         Assert.Equal("popups: PopupOps", Popups);
         Tap("OnBtnContinue_PopupOpsClick");
         Wait(1f);
+        Assert.Null(Program.Input("key escape"));
+        Wait(1f);
         Assert.Equal("popups: PopupGameOver (btnAdd1)", Popups);
         SelteNiaAdvertiserController.Instance.ReadyVideo(false);
         Tap("OnBtnWatchAdClick");
