@@ -61,7 +61,7 @@ public class EffectController : MonoBehaviour
 				}
 				// Scale is always reset because a pooled explosion may still carry the 0.3 scale
 				// set by DoExplosionTiny.
-				obj.transform.localScale = new Vector3 (1, 1, 1);
+				obj.transform.localScale = Vector3.one;
 		
 				obj.SendMessage ("SetupExplosion", type);
 

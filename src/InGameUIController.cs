@@ -86,7 +86,7 @@ public class InGameUIController : MonoBehaviour
 			SetupTxtPopupGameVictory ();
 			SetBannerAdsInGame (PopupGameVictory);
 			DOVirtual.DelayedCall (0.2f, () => {
-				PopupGameVictory.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+				PopupGameVictory.transform.DOScale (Vector3.one, 0.5f);
 			});
 		});
 	}
@@ -120,7 +120,7 @@ public class InGameUIController : MonoBehaviour
 			LockScene.SetActive (true);
 			if (t != null)
 				t.Kill ();
-			t = PopupGameOver.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+			t = PopupGameOver.transform.DOScale (Vector3.one, 0.5f);
 			t.SetUpdate (true);
 			
 		}
@@ -137,7 +137,7 @@ public class InGameUIController : MonoBehaviour
 		LockScene.SetActive (true);
 		if (t != null)
 			t.Kill ();
-		t = PopupGamePause.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+		t = PopupGamePause.transform.DOScale (Vector3.one, 0.5f);
 		t.SetUpdate (true);
 	}
 	void SetBannerAdsInGame (GameObject pa) {
@@ -172,7 +172,7 @@ public class InGameUIController : MonoBehaviour
 		SoundController.Instance.PlaySound_button ();
 		if (t != null)
 			t.Kill ();
-		t = PopupGamePause.transform.DOScale (new Vector3 (0f, 0f, 0f), 0.5f);
+		t = PopupGamePause.transform.DOScale (Vector3.zero, 0.5f);
 		t.SetUpdate (true);
 		DOVirtual.DelayedCall (0.5f, () => {
 			Time.timeScale = 1f;
@@ -237,7 +237,7 @@ public class InGameUIController : MonoBehaviour
 		DOVirtual.DelayedCall (0.5f, () => {
 			if (t != null)
 				t.Kill ();
-			t = PopupOps.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+			t = PopupOps.transform.DOScale (Vector3.one, 0.5f);
 			t.SetUpdate (true);
 		});
 	}
@@ -274,7 +274,7 @@ public class InGameUIController : MonoBehaviour
 	void OnBtnWatchAdClick()
 	{
 		SoundController.Instance.PlaySound_button ();
-		Tween t = PopupGameOver.transform.DOScale(new Vector3(0f,0f,0f),0.5f);
+		Tween t = PopupGameOver.transform.DOScale(Vector3.zero,0.5f);
 		t.SetUpdate (true);
 		SelteNiaAdvertiserController.Instance.ShowUnityVideoAds();
 	}
@@ -283,7 +283,7 @@ public class InGameUIController : MonoBehaviour
 		SoundController.Instance.PlaySound_button ();
 		if (t != null)
 			t.Kill ();
-		t = PopupBonus.transform.DOScale (new Vector3 (0f, 0f, 0f), 0.5f);
+		t = PopupBonus.transform.DOScale (Vector3.zero, 0.5f);
 		t.SetUpdate (true);
 		DOVirtual.DelayedCall (0.5f, () => {
 			Time.timeScale = 1f;
@@ -325,24 +325,24 @@ public class InGameUIController : MonoBehaviour
 			SceneManager.LoadScene(1);
 			GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.Gameplay;
 		} else {
-			PopupGameVictory.transform.DOScale(new Vector3(0f,0f,0f),0.5f);
+			PopupGameVictory.transform.DOScale(Vector3.zero,0.5f);
 			DOVirtual.DelayedCall (0.5f, () => {
-				PopupFullLevel.transform.DOScale (new Vector3(1f,1f,1f),0.5f);
+				PopupFullLevel.transform.DOScale (Vector3.one,0.5f);
 			});
 		}
 	}
 	public void OnBtnContinue_PopupFullLevel(){
 		SoundController.Instance.PlaySound_button ();
-		PopupFullLevel.transform.DOScale (new Vector3 (0f, 0f, 0f), 0.5f);
+		PopupFullLevel.transform.DOScale (Vector3.zero, 0.5f);
 		DOVirtual.DelayedCall (0.5f, () => {
-			PopupGameVictory.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+			PopupGameVictory.transform.DOScale (Vector3.one, 0.5f);
 		});
 	}
 	
 	public void FinishAds(bool b){
 		if (b) {
 			DOVirtual.DelayedCall (0f, () => {
-				PopupBonus.transform.localScale = new Vector3(1f,1f,1f);
+				PopupBonus.transform.localScale = Vector3.one;
 				switch (SceneManager.GetActiveScene ().name) {
 				case "Demo Boss":
 					GameBossController.Instance.Reborn();
@@ -354,7 +354,7 @@ public class InGameUIController : MonoBehaviour
 			});
 		} else {
 			DOVirtual.DelayedCall (0f, () => {
-				PopupBonusFail.transform.localScale = new Vector3(1f,1f,1f);
+				PopupBonusFail.transform.localScale = Vector3.one;
 			});
 		}
 	}
@@ -362,12 +362,12 @@ public class InGameUIController : MonoBehaviour
 		SoundController.Instance.PlaySound_button ();
 		if (t != null)
 			t.Kill ();
-		t = PopupBonusFail.transform.DOScale (new Vector3 (0f, 0f, 0f), 0.5f);
+		t = PopupBonusFail.transform.DOScale (Vector3.zero, 0.5f);
 		t.SetUpdate (true);
 		DOVirtual.DelayedCall (0.5f, () => {
 			if (t != null)
 				t.Kill ();
-			t = PopupGameOver.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+			t = PopupGameOver.transform.DOScale (Vector3.one, 0.5f);
 			t.SetUpdate (true);
 		});
 		GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.GameOver;
@@ -377,12 +377,12 @@ public class InGameUIController : MonoBehaviour
 		SoundController.Instance.PlaySound_button ();
 		if (t != null)
 			t.Kill ();
-		t = PopupOps.transform.DOScale (new Vector3 (0f, 0f, 0f), 0.5f);
+		t = PopupOps.transform.DOScale (Vector3.zero, 0.5f);
 		t.SetUpdate (true);
 		DOVirtual.DelayedCall (0.5f, () => {
 			if (t != null)
 				t.Kill ();
-			t = PopupGameOver.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+			t = PopupGameOver.transform.DOScale (Vector3.one, 0.5f);
 			t.SetUpdate (true);
 		});
 		GameStatic.Instance.typeScene_Popup = Constant.TYPE_OF_SCENE_POPUP.GameOver;
