@@ -11,15 +11,14 @@ namespace AssemblyCSharp {
         }
 
         /// <summary>
-        /// Reads a TextAsset from Resources; a missing file makes playerNamesFile null and the
+        /// Reads a TextAsset from Resources; a missing file makes textAsset null and the
         /// .text access throws before the null check is reached.
         /// </summary>
         public static string LoadFileFromResource(string FileName) 
         {
             string dataAsString = null;
-            TextAsset playerNamesFile = (TextAsset)Resources.Load(FileName, typeof(TextAsset));
-            TextReader tr = null;
-            tr = new StringReader(playerNamesFile.text);
+            TextAsset textAsset = (TextAsset)Resources.Load(FileName, typeof(TextAsset));
+            TextReader tr = new StringReader(textAsset.text);
             if (tr == null) {
                 Debug.Log("not found or not readable");
             } else {
