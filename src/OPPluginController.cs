@@ -222,14 +222,14 @@ public class OPPluginController : MonoBehaviour, OPINetworkHandler {
         }
 
         if (cger.ComeUp.Count > 0) {
-            foreach (EventLite even in cger.ComeUp) {
-                even.ListPrizeRule = UpdatePrizeRule(even.RulesString);
+            foreach (EventLite e in cger.ComeUp) {
+                e.ListPrizeRule = UpdatePrizeRule(e.RulesString);
             }
         }
 
         if (cger.Ended.Count > 0) {
-            foreach (EventLite even2 in cger.Ended) {
-                even2.ListPrizeRule = UpdatePrizeRule(even2.RulesString);
+            foreach (EventLite e in cger.Ended) {
+                e.ListPrizeRule = UpdatePrizeRule(e.RulesString);
             }
         }
     }
