@@ -157,8 +157,7 @@ public class EffectController : MonoBehaviour
 				
 				// The rolled number is cast straight to an item type, so its range must line up
 				// with the weapon entries of TYPE_OF_ITEM.
-				Constant.TYPE_OF_ITEM t = (Constant.TYPE_OF_ITEM)bulletIndex;
-				InstantiateItem (pos, t);
+				InstantiateItem (pos, (Constant.TYPE_OF_ITEM)bulletIndex);
 		}
 
 		/// <summary>
