@@ -39,7 +39,7 @@ public static class Scenes {
 
     static GameObject Popup(string name, Transform parent) {
         GameObject p = Obj(name, parent: parent);
-        p.transform.localScale = new Vector3(0, 0, 0);
+        p.transform.localScale = Vector3.zero;
         return p;
     }
 
@@ -71,9 +71,8 @@ public static class Scenes {
 
     static GameObject Shot<T>(string name, string tag, float radius) where T : MonoBehaviour {
         GameObject go = Obj(name, tag);
-        go.AddComponent<CircleCollider2D>().radius = radius;
         go.AddComponent<tk2dSprite>();
-        go.AddComponent<T>();
+        Add<T>(go, radius);
         return go;
     }
 

@@ -61,6 +61,12 @@ public abstract class Game {
         return shot;
     }
 
+    /// <summary>The ship's hp all taken at its last life, which ends the game.</summary>
+    protected static void LoseLastLife() {
+        Level.gameLife = 1;
+        Player.SendMessage("GotBullet", new BulletModel { damage = 100 });
+    }
+
     protected static void WinLevel() {
         Player.isImmortal = true;
         Until(() => Popups.Contains("PopupGameVictory"));

@@ -100,8 +100,7 @@ public class LevelTests : Game {
         Player.SendMessage("GotBullet", new BulletModel { damage = 100 });
         Assert.Contains("txtGameLife: 2", Screen);
         Assert.Equal(100f, Player.pM.hp);
-        Level.gameLife = 1;
-        Player.SendMessage("GotBullet", new BulletModel { damage = 100 });
+        LoseLastLife();
         Wait(0.6f);
         Assert.Contains("PopupGameOver", Popups);
         Assert.Equal(0f, Time.timeScale);

@@ -42,8 +42,7 @@ public class PopupTests : Game {
     [Fact]
     public void Retry_after_game_over_plays_the_level_again() {
         Start();
-        Level.gameLife = 1;
-        Player.SendMessage("GotBullet", new BulletModel { damage = 100 });
+        LoseLastLife();
         Tap("OnNewGameClick");
         Assert.Equal("Demo", Scene);
         Wait(0.1f);
@@ -73,8 +72,7 @@ public class PopupTests : Game {
     [Fact]
     public void A_video_after_game_over_brings_a_life_back_or_says_it_failed_or_none_is_ready() {
         Start();
-        Level.gameLife = 1;
-        Player.SendMessage("GotBullet", new BulletModel { damage = 100 });
+        LoseLastLife();
         Tap("OnBtnWatchAdClick");
         Wait(1f);
         Assert.Equal("popups: PopupOps", Popups);
